@@ -1,4 +1,9 @@
 using UnityEngine;
+#if UNITY_IPHONE
+using AdsPlugin = AdsPluginIOS;
+#else
+using AdsPlugin = AdsPluginDefault;
+#endif
 
 /// <summary>
 /// Shows the banner unless the ad-removal product has been bought, and hides it when that purchase
@@ -30,12 +35,12 @@ public class AdsManager : MonoBehaviour
 
     public void Add()
     {
-        AdsPluginIOS.AdsAdd();
+        AdsPlugin.AdsAdd();
     }
 
     public void Remove()
     {
-        AdsPluginIOS.AdsRemove();
+        AdsPlugin.AdsRemove();
     }
 
 	void OnPurchaseDone (string id, bool success)

@@ -1,4 +1,9 @@
 using UnityEngine;
+#if UNITY_IPHONE
+using ChartBoostPlugin = ChartBoostPluginIOS;
+#else
+using ChartBoostPlugin = ChartBoostPluginDefault;
+#endif
 
 /// <summary>
 /// Receives native Chartboost callbacks by method name. Renaming the GameObject or these handler
@@ -33,14 +38,14 @@ public class ChartBoostManager : MonoBehaviour
 	{
         // The handler is registered with this object's name before any caching, so callbacks reach
         // it.
-        ChartBoostPluginIOS.SetChartBoostCallbackHandler(name);
-        ChartBoostPluginIOS.ChartBoostCacheMoreGames();
+        ChartBoostPlugin.SetChartBoostCallbackHandler(name);
+        ChartBoostPlugin.ChartBoostCacheMoreGames();
 
 		// If autoShow is off, an interstitial is cached so a later show can use it.
 		if (autoShow) {
             ShowInterstitial();
 		} else {
-            ChartBoostPluginIOS.ChartBoostCacheInterstitial();
+            ChartBoostPlugin.ChartBoostCacheInterstitial();
 		}
         
 	}
@@ -49,7 +54,7 @@ public class ChartBoostManager : MonoBehaviour
 	{
 		// A new interstitial is cached after each dismissal only when more than one is wanted.
 		if (multipleInterstitial) {
-            ChartBoostPluginIOS.ChartBoostCacheInterstitial();
+            ChartBoostPlugin.ChartBoostCacheInterstitial();
 		}
 
 		if (interstitialDimissedHandler != null) {
@@ -69,17 +74,17 @@ public class ChartBoostManager : MonoBehaviour
     /// </summary>
     void OnChartBoostMoreGamesDimissed()
     {
-        ChartBoostPluginIOS.ChartBoostCacheMoreGames();
+        ChartBoostPlugin.ChartBoostCacheMoreGames();
     }
 
     public bool HasCachedInterstitial()
     {
-        return ChartBoostPluginIOS.ChartBoostHasCachedInterstitial();
+        return ChartBoostPlugin.ChartBoostHasCachedInterstitial();
     }
 
     public void ShowInterstitial()
     {
-        ChartBoostPluginIOS.ChartBoostShowInterstitial();
+        ChartBoostPlugin.ChartBoostShowInterstitial();
     }
 
     /// <summary>
@@ -89,7 +94,7 @@ public class ChartBoostManager : MonoBehaviour
     {
         if (HasCachedInterstitial())
         {
-            ChartBoostPluginIOS.ChartBoostShowInterstitial();
+            ChartBoostPlugin.ChartBoostShowInterstitial();
             return true;
         }
         return false;
@@ -97,6 +102,6 @@ public class ChartBoostManager : MonoBehaviour
 
     public void ShowMoreGames()
     {
-        ChartBoostPluginIOS.ChartBoostShowMoreGames();
+        ChartBoostPlugin.ChartBoostShowMoreGames();
     }
 }

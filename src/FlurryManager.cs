@@ -1,5 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
+#if UNITY_IPHONE
+using FlurryPlugin = FlurryPluginIOS;
+#else
+using FlurryPlugin = FlurryPluginDefault;
+#endif
 
 /// <summary>
 /// Sends analytics events to Flurry, with optional parameters encoded as JSON.
@@ -15,7 +20,7 @@ public class FlurryManager : MonoBehaviour
 
 	public void LogEvent(string eventName)
 	{
-		FlurryPluginIOS.LogEvent (eventName, null);
+		FlurryPlugin.LogEvent (eventName, null);
 	}
 	
 	/// <summary>
@@ -23,6 +28,6 @@ public class FlurryManager : MonoBehaviour
 	/// </summary>
 	public void LogEvent(string eventName, Dictionary<string, string> dict)
 	{
-		FlurryPluginIOS.LogEvent (eventName, MiniJSON.Json.Serialize (dict));
+		FlurryPlugin.LogEvent (eventName, MiniJSON.Json.Serialize (dict));
 	}
 }

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
+public delegate void GameCenterDataRefreshed();
+
 /// <summary>
 /// Caches the Game Center rank, best score and player count in PlayerPrefs, so the last known
 /// values survive when the native side returns nothing.
@@ -23,6 +25,7 @@ public class GameCenter : MonoBehaviour
 
     private bool waitingRefresh;
 
+#if UNITY_IPHONE
 	[DllImport ("__Internal")]
 	public static extern void SetGameCenterCallbackHandler (string target);
 
@@ -37,6 +40,14 @@ public class GameCenter : MonoBehaviour
 
 	[DllImport ("__Internal")]
 	public static extern void RefreshGameCenter ();
+#else
+	// No native Game Center here: 0 means no native data, so SyncData answers from its cache.
+	public static void SetGameCenterCallbackHandler (string target) {}
+	public static int GetRank () { return 0; }
+	public static int GetBestScore() { return 0; }
+	public static int GetTotalPlayers() { return 0; }
+	public static void RefreshGameCenter () {}
+#endif
 
 	void Awake ()
 	{

@@ -6,9 +6,16 @@ using System.Runtime.InteropServices;
 /// </summary>
 public class PJUtils : MonoBehaviour
 {
+#if UNITY_IPHONE
     [DllImport("__Internal")]
     public static extern void ShowProgressHUD();
 
     [DllImport("__Internal")]
     public static extern void HideProgressHUD();
+#else
+    // No native overlay here.
+    public static void ShowProgressHUD() {}
+
+    public static void HideProgressHUD() {}
+#endif
 }

@@ -1,4 +1,9 @@
 using UnityEngine;
+#if UNITY_IPHONE
+using SharePlugin = SharePluginIOS;
+#else
+using SharePlugin = SharePluginDefault;
+#endif
 
 public class ShareManager : MonoBehaviour
 {
@@ -11,17 +16,17 @@ public class ShareManager : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		SharePluginIOS.SetShareManagerCallbackHandler(name);
+		SharePlugin.SetShareManagerCallbackHandler(name);
 	}
 
 	public void Share(string text, string url)
 	{
-		SharePluginIOS.Share(text, url);
+		SharePlugin.Share(text, url);
 	}
 
 	public void ShareWithURL(string text)
 	{
-		SharePluginIOS.ShareWithURL(text);
+		SharePlugin.ShareWithURL(text);
 	}
 
 	public void ShareDone()

@@ -1,5 +1,10 @@
 using System;
 using UnityEngine;
+#if UNITY_IPHONE
+using StorePlugin = StorePluginIOS;
+#else
+using StorePlugin = StorePluginDefault;
+#endif
 
 [Serializable]
 public class Product
@@ -8,6 +13,8 @@ public class Product
     public string price;
     public string desc;
 }
+
+public delegate void StorePurchaseDone(string identifier, bool success);
 
 public class StoreManager : MonoBehaviour
 {
@@ -19,7 +26,7 @@ public class StoreManager : MonoBehaviour
     {
         instance = this;
 
-        StorePluginIOS.SetStoreManagerCallbackHandler(name);
+        StorePlugin.SetStoreManagerCallbackHandler(name);
     }
 
     void Start()
@@ -29,13 +36,13 @@ public class StoreManager : MonoBehaviour
 
     public void Refresh()
     {
-        StorePluginIOS.RefreshStore();
+        StorePlugin.RefreshStore();
 
     }
 
     public Product[] GetProducts()
     {
-        return StorePluginIOS.GetProducts();
+        return StorePlugin.GetProducts();
     }
 
     public Product GetProduct(string identifier)
@@ -51,12 +58,12 @@ public class StoreManager : MonoBehaviour
 
     public void Purchase(string identifier)
     {
-        StorePluginIOS.BuyProduct(identifier);
+        StorePlugin.BuyProduct(identifier);
     }
 
     public bool IsPurchased(string identifier)
     {
-        return StorePluginIOS.IsProductPurchased(identifier);
+        return StorePlugin.IsProductPurchased(identifier);
     }
 
     private void OnPurchaseSuccess(string identifer)
@@ -76,22 +83,22 @@ public class StoreManager : MonoBehaviour
 
     public int GetProductCount(string identifier)
     {
-        return StorePluginIOS.GetProductCount(identifier);
+        return StorePlugin.GetProductCount(identifier);
     }
 
     public bool ConsumeProduct(string identifier, int count)
     {
-        return StorePluginIOS.ConsumeProduct(identifier, count);
+        return StorePlugin.ConsumeProduct(identifier, count);
     }
 
 	public void BonusProduct(string identifier, int count)
 	{
-		StorePluginIOS.BonusProduct(identifier, count);
+		StorePlugin.BonusProduct(identifier, count);
 	}
 
     public bool CanConsumeProduct(string identifier, int count)
     {
-        return StorePluginIOS.CanConsumeProduct(identifier, count);
+        return StorePlugin.CanConsumeProduct(identifier, count);
     }
 
     public void UnlockProduct(string identifier)
