@@ -137,7 +137,7 @@ public class GameCenter : MonoBehaviour
 
     public static string GetPlayerName()
     {
-        return PlayerPrefs.GetString("playerName");
+        return PlayerPrefs.GetString("gc_player_name");
     }
 
     public void ReportScore(string leaderboardId, long score)
