@@ -24,6 +24,7 @@ public class StorePluginDefault : MonoBehaviour
 
 	public static bool IsProductPurchased(string identifier)
 	{
+		if (GetProductCount(identifier) > 0) return true;
 		for(int i=0;i<instance.products.Length; i++)
 		{
 			if(i >= instance.purchases.Length) return false;
