@@ -77,8 +77,7 @@ public static class Scene
 		viewport.bottomRight = Node("BottomRight", ui).transform;
 		viewport.bottomRight.localPosition = new Vector3(300, -300);
 
-		Node("Test", null, false).AddComponent<Test>().dirPath = Path.Combine(Application.persistentDataPath, "thumbnails");
-		Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "thumbnails"));
+		Node("Test", null, false).AddComponent<Test>().dirPath = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "thumbnails")).FullName;
 
 		// Every panel stands in the scene under its prefab's name, so PanelManager adopts it.
 		MainMenu();

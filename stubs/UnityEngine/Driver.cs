@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Action> later = new List<Action>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool loading;
 
 		/// <summary>Builds a scene with the lifecycle held back, then wakes every active object in order.</summary>
@@ -180,14 +180,13 @@ namespace UnityEngine
 		// The most derived method of that name, public or not, declared in the class or a base class.
 		internal static MethodInfo FindMethod(Type type, string name, int parameters)
 		{
-			string key = type.FullName + ":" + name + ":" + parameters;
 			MethodInfo found;
-			if (methods.TryGetValue(key, out found)) return found;
+			if (methods.TryGetValue((type, name, parameters), out found)) return found;
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			for (Type t = type; found == null && t != null && t != typeof(Object); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(flags))
 					if (m.Name == name && m.GetParameters().Length == parameters) { found = m; break; }
-			methods[key] = found;
+			methods[(type, name, parameters)] = found;
 			return found;
 		}
 
