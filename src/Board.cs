@@ -86,7 +86,7 @@ public class Board : MonoBehaviour
 		}
 		else
 		{
-			t.style = NGUITools.RandomRange(1, 3);
+			t.style = NGUITools.RandomRange(1, 4);
 		}
 
 		tiles.Add(t);

@@ -31,7 +31,7 @@ public class SettingsTests : Scenario
 		{
 			Do("send Game ResetAction");
 			Assert.Equal("block-001", Board.instance.redTile.sprite.spriteName);
-			Assert.All(Board.instance.tiles.Where(t => !t.isPrimary), t => Assert.Matches("^block-00[0-9]-0[1-3]$", t.sprite.spriteName));
+			Assert.All(Board.instance.tiles.Where(t => !t.isPrimary), t => Assert.Matches("^block-00[0-9]-0[1-4]$", t.sprite.spriteName));
 		}
 	}
 
