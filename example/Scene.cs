@@ -10,7 +10,6 @@ public static class Scene
 	static readonly List<Panel> panels = new List<Panel>();
 	static readonly Dictionary<string, Transform> prefabs = new Dictionary<string, Transform>();
 
-	public static readonly string[] packNames = { "basic", "advance", "hard", "exp" };
 	static readonly int[] coinPrices = { 0, 300, 600, 900 };
 
 	public static void Build()
@@ -44,7 +43,7 @@ public static class Scene
 
 		GameData data = Node("GameData", m).AddComponent<GameData>();
 		data.source = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "stages.json")));
-		data.packs = Packs(data.source.text);
+		data.packs = Packs(data.packNames, data.source.text);
 		Node("UserData", m).AddComponent<UserData>();
 
 		GameCenter gameCenter = Node("GameCenter", m).AddComponent<GameCenter>();
@@ -274,7 +273,7 @@ public static class Scene
 	}
 
 	// A pack's capacity is its number of stages in the data.
-	static Pack[] Packs(string stageData)
+	static Pack[] Packs(string[] packNames, string stageData)
 	{
 		Pack[] packs = new Pack[packNames.Length];
 		for (int i = 0; i < packs.Length; i++)
