@@ -4,8 +4,6 @@ using Xunit;
 
 public class GameTests : Scenario
 {
-	int Clicks() { return AM.sfx.audio.played.Count(c => c != null && c.name == "click"); }
-
 	Tile Block(int n) { return Board.instance.tiles.Where(t => !t.isPrimary).ElementAt(n - 1); }
 
 	[Fact]
@@ -49,7 +47,7 @@ public class GameTests : Scenario
 		Do("send MainMenu PlayAction");
 
 		Do("drag Block#1 100 0");
-		Assert.Equal(1, Clicks());
+		Assert.Equal(1, Played(AM.sfx, "click"));
 		Assert.Equal(2, Block(1).x);
 		Assert.Equal(new Vector3(200, -100), Block(1).transform.localPosition);
 		Assert.Empty(Game.instance.moves);
@@ -61,7 +59,7 @@ public class GameTests : Scenario
 		Assert.Equal(3, Block(2).y);
 		Assert.Equal(new Vector3(400, -300), Block(2).transform.localPosition);
 		Assert.Single(Game.instance.moves);
-		Assert.Equal(2, Clicks());
+		Assert.Equal(2, Played(AM.sfx, "click"));
 	}
 
 	[Fact]

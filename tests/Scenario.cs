@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,12 @@ public abstract class Scenario : IDisposable
 		foreach (Tile t in Board.instance.tiles)
 			if (!t.isPrimary) { n++; if (t == tile) break; }
 		return "Block#" + n;
+	}
+
+	/// <summary>How many times the clip has started on that player.</summary>
+	protected static int Played(AM am, string clip)
+	{
+		return am.audio.played.Count(c => c != null && c.name == clip);
 	}
 
 	protected void NoErrors()

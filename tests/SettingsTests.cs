@@ -8,8 +8,6 @@ using Xunit;
 
 public class SettingsTests : Scenario
 {
-	int Played(AM am, string clip) { return am.audio.played.Count(c => c != null && c.name == clip); }
-
 	[Fact]
 	public void TheBlockStyleSwapsItsNodeTheSpritesAndTheBackdrop()
 	{
