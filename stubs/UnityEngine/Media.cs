@@ -77,31 +77,28 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
-		internal byte[] pixels;
+		public int width { get; private set; }
+		public int height { get; private set; }
+		internal readonly byte[] pixels;
+
+		protected Texture(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			pixels = new byte[width * height * 4];
+		}
 	}
 
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
 
-		public RenderTexture(int width, int height, int depth)
-		{
-			this.width = width;
-			this.height = height;
-			pixels = new byte[width * height * 4];
-		}
+		public RenderTexture(int width, int height, int depth) : base(width, height) { }
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-		{
-			this.width = width;
-			this.height = height;
-			pixels = new byte[width * height * 4];
-		}
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : base(width, height) { }
 
 		// Copies the active render texture's pixels (blank: nothing renders here).
 		public void ReadPixels(Rect source, int destX, int destY)
