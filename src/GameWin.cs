@@ -32,7 +32,7 @@ public class GameWin : Controller {
 		} else {
 			nextButton.SetActive(true);
 			// Saves the next stage as current so Play from the main menu resumes there.
-			UserData.instance.CurrentStage ++;
+			UserData.instance.CurrentStage = Game.instance.index + 1;
 		}
 
 		Record record = UserData.instance.GetRecord(Game.instance.pack, Game.instance.index);
