@@ -159,7 +159,7 @@ public class UserData : MonoBehaviour {
 			record = records[key];
 			// A moves value of 0 means the stage was opened but not solved, so it must not
 			// overwrite best moves or stars.
-			if (record.bestmoves > moves && moves != 0) {
+			if ((record.bestmoves > moves || record.bestmoves == 0) && moves != 0) {
 				record.bestmoves = moves;
 			}
 			if (record.stars < stars && moves != 0) {

@@ -119,6 +119,8 @@ public class GameTests : Scenario
 		Assert.Equal(1, Board.instance.redTile.animation.plays);
 		Assert.Equal(4, UserData.instance.GetHints());
 		Assert.Contains("Reporting score 3 on leaderboard stars", log);
+		Do("send GameWin Refresh");
+		Assert.Equal(2, UserData.instance.CurrentStage);
 
 		Assert.Contains("\"Stage 1\" \"0\"", Do("send GameWin ReplayAction"));
 		Assert.DoesNotContain("+1 hint", Solve());
@@ -167,6 +169,10 @@ public class GameTests : Scenario
 
 		UserData.instance.UpdateRecord(1, 2, 5, 3, true);
 		Assert.Equal(new[] { 5, 3, 1 }, new[] { record.bestmoves, record.stars, record.hinted });
+
+		UserData.instance.UpdateRecord(1, 3, 0, 0);
+		UserData.instance.UpdateRecord(1, 3, 7, 0, true);
+		Assert.Equal(7, UserData.instance.GetRecord(1, 3).bestmoves);
 	}
 
 	[Fact]
