@@ -12,7 +12,7 @@ public class SecurityPluginDefault : MonoBehaviour
 		if (File.Exists(path))
 		{
 			string jsonString = File.ReadAllText(path);
-			datas = MiniJSON.Json.Deserialize(jsonString) as Dictionary<string, object>;
+			datas = MiniJSON.Json.Deserialize(jsonString) as Dictionary<string, object> ?? new Dictionary<string, object>();
 		}
 		else
 		{
