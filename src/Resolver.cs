@@ -155,10 +155,8 @@ public class Resolver : MonoBehaviour {
 
 	public void EnqueNewState(State prevState, int lastStep) {
 		long s = 0;
-		string str = string.Empty;
 		for (int i = 0; i < num; i++) {
 			s = s*5 + ps[i];
-			str = str + " " + ps[i];
 		}
 
 		// States already seen are dropped; this keeps the search finite.
