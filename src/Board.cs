@@ -289,7 +289,7 @@ public class Board : MonoBehaviour
 
 		for(int i = 1; i < 5; i ++)
 		{
-			if((i + tile.length) * dx + x > 6 || (i + tile.length) * dy + y > 6) break;
+			if((i + tile.length) * dx + x > columns || (i + tile.length) * dy + y > rows) break;
 			if(grids[x + dx * (i + tile.length - 1), y + dy * (i + tile.length - 1)] != null) break;
 			x2 = x + dx * i;
 			y2 = y + dy * i;
