@@ -66,10 +66,10 @@ public class StoreManager : MonoBehaviour
         return StorePlugin.IsProductPurchased(identifier);
     }
 
-    private void OnPurchaseSuccess(string identifer)
+    private void OnPurchaseSuccess(string identifier)
     {
         if (purchaseDoneHandler != null) {
-            purchaseDoneHandler(identifer, true);
+            purchaseDoneHandler(identifier, true);
         }
     }
 
