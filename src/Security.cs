@@ -93,7 +93,7 @@ public class Security : MonoBehaviour
 		return resultArray;
 	}
 
-	public static string Decrypt(byte[] toEncryptArray, string key)
+	public static string Decrypt(byte[] toDecryptArray, string key)
 	{
 		byte[] keyArray = Encoding.UTF8.GetBytes(key);
 
@@ -102,7 +102,7 @@ public class Security : MonoBehaviour
 		rDel.Mode = CipherMode.ECB;
 		rDel.Padding = PaddingMode.PKCS7;
 		ICryptoTransform cTransform = rDel.CreateDecryptor();
-		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+		byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
 		return Encoding.UTF8.GetString(resultArray);
 	}
 }
