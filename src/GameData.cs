@@ -43,12 +43,12 @@ public class GameData : MonoBehaviour {
 		List<object> data = MiniJSON.Json.Deserialize(source.text) as List<object>;
 
 		foreach (var d in data) {
-			var _data = d as List<object>;
+			var fields = d as List<object>;
 			Stage stage = new Stage();
-			stage.pack = (string)_data[0];
-			stage.index = (int)_data[1];
-			stage.minmoves = (int)_data[3];
-			stage.data = (string)_data[4];
+			stage.pack = (string)fields[0];
+			stage.index = (int)fields[1];
+			stage.minmoves = (int)fields[3];
+			stage.data = (string)fields[4];
 			// Stages are appended in file order, so the source must list each pack's stages by
 			// ascending index for GetStage to find them.
 			stages[System.Array.IndexOf(packNames, stage.pack)].Add(stage);
