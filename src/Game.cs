@@ -58,13 +58,13 @@ public class Game : Controller {
 
 		// Stage data is a flat list of integers split on spaces and commas; a non-numeric token
 		// makes int.Parse throw and the board is never built.
-		string[] p = stage.data.Split(new char[]{' ', ','});
-		int[] q = new int[p.Length];
-		for (int i = 0; i < p.Length; i++) {
-			q[i] = int.Parse(p[i]);
+		string[] tokens = stage.data.Split(new char[]{' ', ','});
+		int[] values = new int[tokens.Length];
+		for (int i = 0; i < tokens.Length; i++) {
+			values[i] = int.Parse(tokens[i]);
 		}
 
-		Board.instance.NewBoard(q);
+		Board.instance.NewBoard(values);
 		Board.instance.locked = false;
 		moves.Clear();
 		guide = null;
