@@ -73,18 +73,19 @@ public static class Host
 	// R is the red block (Red), a, b, c... are Block#1, Block#2, Block#3...
 	static void Grid(StringBuilder sb)
 	{
-		char[,] cells = new char[6, 6];
+		Board board = Board.instance;
+		char[,] cells = new char[board.columns, board.rows];
 		char next = 'a';
-		foreach (Tile tile in Board.instance.tiles)
+		foreach (Tile tile in board.tiles)
 		{
 			char c = tile.isPrimary ? 'R' : next++;
 			for (int k = 0; k < tile.length; k++)
 				cells[tile.dir == 0 ? tile.x + k : tile.x, tile.dir == 0 ? tile.y : tile.y + k] = c;
 		}
-		for (int y = 0; y < 6; y++)
+		for (int y = 0; y < board.rows; y++)
 		{
 			sb.Append("   ");
-			for (int x = 0; x < 6; x++) sb.Append(' ').Append(cells[x, y] == '\0' ? '.' : cells[x, y]);
+			for (int x = 0; x < board.columns; x++) sb.Append(' ').Append(cells[x, y] == '\0' ? '.' : cells[x, y]);
 			sb.AppendLine(y == 2 ? "  <- exit" : "");
 		}
 	}
